@@ -5,9 +5,9 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public class InterstitialAd
+    public abstract class Ad
     {
-        bool loaded;
+        protected bool loaded;
 
         public void LoadAd()
         {
@@ -18,7 +18,10 @@ namespace GoogleMobileAds.Api
         {
             return loaded;
         }
+    }
 
+    public class InterstitialAd : Ad
+    {
         public void Show()
         {
             loaded = false;
@@ -26,21 +29,9 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : Ad
     {
-        bool loaded;
-
         public event EventHandler OnAdRewarded;
-
-        public void LoadAd()
-        {
-            loaded = true;
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
 
         public void Show()
         {
