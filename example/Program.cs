@@ -100,7 +100,8 @@ public class Game
     void Click(string name, int n)
     {
         GameObject go = Engine.objects.Where(o => o.name == name && o.activeInHierarchy).Skip(n - 1).FirstOrDefault();
-        GameObject cover = go ? Cover(go.transform.root, go.transform, Position(go.transform)) : null;
+        bool passed = false;
+        GameObject cover = go ? Cover(go.transform.root, go.transform, Position(go.transform), ref passed) : null;
         Toggle toggle = go ? go.GetComponent<Toggle>() : null;
         Button button = go ? go.GetComponent<Button>() : null;
         if (!go)
@@ -126,12 +127,6 @@ public class Game
 
     // As Unity's UI does, the topmost Image under the point takes the click: one drawn after the target
     // (later in the tree, and not inside it) whose rectangle holds the target's centre covers it.
-    static GameObject Cover(Transform node, Transform target, Vector2 point)
-    {
-        bool passed = false;
-        return Cover(node, target, point, ref passed);
-    }
-
     static GameObject Cover(Transform node, Transform target, Vector2 point, ref bool passed)
     {
         if (!node.gameObject.activeSelf)

@@ -71,6 +71,7 @@ public class GameTests : IDisposable
         Assert.Equal(220f, content.sizeDelta.x);
         Assert.Equal(new[] { 55f, 165f }, content.Cast<RectTransform>().Select(t => t.anchoredPosition.x));
         Assert.Equal("Coin", GUIManager.instance.UI_CoinPanel[1].GetComponentInChildren<Image>().sprite.name);
+        Assert.Equal("CoinFont", GUIManager.instance.text_TotalCoins_ObjectSelection.font.name);
         Assert.Equal("100", GUIManager.instance.text_TotalCoins_Gameplay.text);
         Assert.Equal(new[] { 1, 0, 0 }, DataManager.instance.ObjectStatusX);
         Assert.Equal("Toy_Hold", Card(3).Find("Button_SelectObject").GetComponent<Image>().sprite.name);
