@@ -49,7 +49,7 @@ public class GUIManager : MonoBehaviour
 
     int tapsCount;
     int indexTemp, indexTemp_Ad;
-    int x;
+    int menuCount;
     public bool isPlaying;
     private int xPos = 55;
     public int index = 1;
@@ -364,9 +364,9 @@ public class GUIManager : MonoBehaviour
     // GAMEPLAY SCREEN --------
     public void Button_Menu_Gameplay()
     {
-        x++;
+        menuCount++;
 
-        if ((x % GoogleMobileAdsDemoScript.instance.adFrequency) == 0 && Application.internetReachability != NetworkReachability.NotReachable)
+        if ((menuCount % GoogleMobileAdsDemoScript.instance.adFrequency) == 0 && Application.internetReachability != NetworkReachability.NotReachable)
         {
             GoogleMobileAdsDemoScript.instance.ShowInterstitial();
 

@@ -6,7 +6,7 @@ public class ButtonHold : MonoBehaviour
 {
     int size;
     IEnumerator routine_Animation;
-    bool x;
+    bool isHolding;
     void Start()
     {
         size = FrameAnimationImage2.instance.list_FrameAnimations[0].arr_Frames.Length;
@@ -19,9 +19,9 @@ public class ButtonHold : MonoBehaviour
     void OnMouseDrag()
     {
         print("Hold");
-        if(!x)
+        if(!isHolding)
         {
-            x = true;
+            isHolding = true;
             Start_AnimationX();
         }
     }
@@ -29,7 +29,7 @@ public class ButtonHold : MonoBehaviour
     void OnMouseUp()
     {
         Stop_AnimationX();
-        x = false;
+        isHolding = false;
     }
 
     public void Start_AnimationX()
