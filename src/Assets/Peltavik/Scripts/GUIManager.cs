@@ -89,10 +89,9 @@ public class GUIManager : MonoBehaviour
             // Spawn Links
             for (int i = 0; i < linkManager.list_Links.Count; i++)
             {
-                GameObject go = (GameObject)Instantiate(prefab_Link);
+                GameObject go = Instantiate(prefab_Link);
                 go.transform.SetParent(trans_Content, false);
-                Vector2 vector2 = new Vector2(xPos, 0f);
-                go.transform.GetComponent<RectTransform>().anchoredPosition = vector2;
+                go.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(xPos, 0f);
                 xPos += 110;
                 go.GetComponent<Image>().sprite = linkManager.list_Links[i].sprite_Link;
 
@@ -308,8 +307,7 @@ public class GUIManager : MonoBehaviour
         if (dataManager.totalCoins >= objectManager.list_Objects[index - 1].coinsToUnlock)
         {
             UI_ConfirmationScreen_Coins.SetActive(true);
-            Text text_ = UI_ConfirmationScreen_Coins.transform.Find("Text").GetComponent<Text>();
-            text_.text = "-" + objectManager.list_Objects[index - 1].coinsToUnlock;
+            UI_ConfirmationScreen_Coins.transform.Find("Text").GetComponent<Text>().text = "-" + objectManager.list_Objects[index - 1].coinsToUnlock;
             indexTemp = index;
         }
     }
